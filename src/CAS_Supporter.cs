@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; attaching it adds no behaviour of its own.
+/// </summary>
+public class CAS_Supporter : MonoBehaviour
+{
+}

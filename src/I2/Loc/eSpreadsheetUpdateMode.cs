@@ -1,0 +1,13 @@
+namespace I2.Loc
+{
+	/// <summary>
+	/// Selects how imported spreadsheet data combines with existing terms.
+	/// </summary>
+	public enum eSpreadsheetUpdateMode
+	{
+		None,
+		Replace,
+		Merge,
+		AddNewTerms,
+	}
+}
