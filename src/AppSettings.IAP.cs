@@ -7,7 +7,7 @@ public partial class AppSettings
     #region In-Application purchase(IAP)
 
     [Serializable]
-    public class IAPSettings
+    public partial class IAPSettings
     {
         [InspectorOrder(1)]
         public bool enabled;
@@ -40,28 +40,10 @@ public partial class AppSettings
         [InspectorOrder(2.1)]
         public bool broadcastPMEvents = true;
 
-        [InspectorOrder(2.05)]
-        [InspectorHideIf("enabled")]
-        public CyreDorUIViewMode getFullVersionViewMode = CyreDorUIViewMode.BuyFullVersionView;
-
         [InspectorOrder(3.05)]
         [InspectorHidePrimary]
         [UnityEngine.SerializeField]
         private Dictionary<CyreDorUILang, string> _uriGfVPrefabs;
-
-        [InspectorOrder(3.15)]
-        [InspectorHideIf("enabled")]
-        [ShowInInspector]
-        public Dictionary<CyreDorUILang, string> getFullVersionUriPrefabs
-        {
-            get { return _uriGfVPrefabs; }
-            private set { _uriGfVPrefabs = value; }
-        }
-
-        [InspectorOrder(4.1)]
-        [InspectorRange(0.2f, 2.5f)]
-        [InspectorTooltip("Задержка перед закрытием UIView InApp/GetFullVersion для создания эффектов")]
-        public float timeWaitBeforeClose = 0.2f;
     }
     #endregion
 }

@@ -4,20 +4,14 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using FullInspector;
 
-public partial class AppSettings : GlobalScriptableObject<AppSettings>
+public partial class AppSettings
 {
   #region IAP Settings
-  [InspectorMargin(8)]
-  [InspectorOrder(13)]
-  [InspectorCategory("IAP Settings")]
-  public IAPSettings iap = new IAPSettings();
-
-  [Serializable]
-  public class IAPSettings
+  public partial class IAPSettings
   {
     [InspectorOrder(13.31), InspectorHeader("Settings uri for GetFullVersion protopype")]
     [InspectorMargin(8)]
-    public CyreDorUIViewMode getFullVersionViewMode = CyreDorUIViewMode.GFVUIView;
+    public CyreDorUIViewMode getFullVersionViewMode = CyreDorUIViewMode.BuyFullVersionView;
 
     /// <summary>
     /// This uses the shared default dictionary comparer. A language missing from the map falls back
@@ -27,10 +21,10 @@ public partial class AppSettings : GlobalScriptableObject<AppSettings>
     [InspectorShowIf("isGetFullVersionUIView")]
 
     public Dictionary<CyreDorUILang, string> getFullVersionUriPrefabs = new Dictionary<CyreDorUILang, string>(MgUnityExtension.DefDictComp) {
-              { CyreDorUILang.EN, "UI/GetFullVersion_EN" },
-              { CyreDorUILang.CN, "UI/GetFullVersion_CN" },
-              { CyreDorUILang.TW, "UI/GetFullVersion_TW" },
-              { CyreDorUILang.RU, "UI/GetFullVersion_RU" }
+              { CyreDorUILang.en, "UI/GetFullVersion_EN" },
+              { CyreDorUILang.zh, "UI/GetFullVersion_CN" },
+              { CyreDorUILang.zh_tw, "UI/GetFullVersion_TW" },
+              { CyreDorUILang.ru, "UI/GetFullVersion_RU" }
     };
 
 

@@ -190,6 +190,7 @@ public enum CyreDorUIViewEvent
 [Flags]
 public enum CyreDorUIViewMode
 {
+    None = 0,
     InfoView = 1 << 0,
     HelpView = 1 << 1,
     SettingsView = 1 << 2,

@@ -30,7 +30,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
     public AudioClip Sound_Eraser;
 
     Screenshotter screenshotter;
-    SceneFader scene_fader;
+    ScreenFader scene_fader;
 
 	List <WidgetWobbleReaction> color_wobbles = new List <WidgetWobbleReaction> ();
 	WidgetWobbleReaction color_wobble_active = null;
@@ -143,7 +143,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
 
         SetScreenshotActive (true);
         screenshotter = SceneObjects.FirstComponent <Screenshotter> (true, true);
-        scene_fader = SceneObjects.FirstComponent <SceneFader> (true, true);
+        scene_fader = SceneObjects.FirstComponent <ScreenFader> (true, true);
     }
     void SetScreenshotActive(bool state){
         if (screenshot_widget == null) return;
@@ -292,7 +292,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
     		MgScreenFaderController.Run (CyreDorFadingMode.OutContinued, 2.5f);
     		blockingEsc = true;
             var key = SomeAnalytics.interstitialMustBeShowShit ? "PersClickWithAds" : "PersClick";
-            if (RennoviaSomeAnalytics.currentGameLaunchCount == 1)
+            if (MtkSomeAnalytics.currentGameLaunchCount == 1)
                 key = "1_" + key;
             key = AnalyticsKey.Create(new AppAnalyticsKey("GamePLay", key).SetStore().MarkAsExperimental());
             GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(key,

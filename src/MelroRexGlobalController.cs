@@ -225,7 +225,7 @@ public class MelroRexGlobalController : MonoBehaviour
 
                 // Includes inactive locks, so content locked behind rewarded videos unlocks
                 // immediately after purchase.
-                foreach (var adsLock in Utils.SceneObjects.Components<MelroRexLock>(true))
+                foreach (var adsLock in Beldero.Utils.SceneObjects.Components<MelroRexLock>(true))
                     Destroy(adsLock.gameObject);
 
                 GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(AnalyticsKey.Create(new AppAnalyticsKey("purchase", "buy").SetStore())

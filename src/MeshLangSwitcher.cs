@@ -57,7 +57,7 @@ public class MeshLangSwitcher : BaseLangSwitcher
     string objUri = string.Empty;
     // UNKNOWN maps to the language-neutral "uni" resources; any other value uses its enum name,
     // such as "EN".
-    string currentLang = (newLang == CyreDorUILang.UNKNOWN) ? "uni" : Enum.GetName(newLang.GetType(), newLang);
+    string currentLang = (newLang == CyreDorUILang.none) ? "uni" : Enum.GetName(newLang.GetType(), newLang);
 
 
     if (!string.IsNullOrEmpty(rootMeshLocation))

@@ -31,8 +31,8 @@ public class MyAdsBanner : AdMobBanner {
 
 		MgLocalPrefs.instance.GetInt ("AdsBannerPosition", ref bannerPos);
 	
-		// Integer division by Screen.height: any banner shorter than the screen gives 0 here, so
-		// both rects use a 0 or 1 fraction.
+		// GetHeightInPixels is a float, so this is the banner's share of the screen height, and
+		// posLower below the share left to the game view.
 		float heightScaled = this.bannerView.GetHeightInPixels () / Screen.height;
 
 		float posLower = 1.0f - heightScaled;

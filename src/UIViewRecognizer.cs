@@ -102,7 +102,7 @@ public class UIViewRecognizer : MonoBehaviour
                 }
 
                 
-                if (_appState.UIViewMode != CyreDorUIViewMode.Default)
+                if (_appState.UIViewMode != CyreDorUIViewMode.None)
                 {
                     // Does not close while a button touch is still in progress.
                     if (ButtonWidget.countTouchInProcess <= 0)

@@ -1,0 +1,10 @@
+using System;
+
+namespace MTK.FileStorage
+{
+    [Serializable]
+    public enum CyreDorStorageServices
+    {
+        OVH = 1,
+    }
+}

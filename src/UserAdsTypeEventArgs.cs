@@ -1,0 +1,8 @@
+using System;
+
+public class UserAdsTypeEventArgs : EventArgs
+{
+    public enum UserAdsType
+    {
+    }
+}
