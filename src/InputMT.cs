@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Touch input for projects without multi-touch: each frame the front-most object under the
-/// pointer, seen from the main camera, gets OnMouseEnterMT when the pointer comes over it and
-/// OnMouseDownMT on a press.
+/// Touch input for projects without multi-touch: while the pointer is down, the front-most object
+/// under it, seen from the main camera, gets OnMouseEnterMT when the touch comes onto it and
+/// OnMouseDownMT on the press. A touch device has no hover, so nothing is sent without a touch.
 /// </summary>
 public class InputMT : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class InputMT : MonoBehaviour
         if (cam == null)
             return;
 
-        var target = ObjectUnder(cam.ScreenToWorldPoint(Input.mousePosition));
+        var target = Input.touchCount > 0 ? ObjectUnder(cam.ScreenToWorldPoint(Input.mousePosition)) : null;
         if (target != null && target != _over)
             target.SendMessage("OnMouseEnterMT", SendMessageOptions.DontRequireReceiver);
         _over = target;

@@ -55,8 +55,8 @@ public class MeshLangSwitcher : BaseLangSwitcher
   protected override void OnChangeLangUI(CyreDorUILang newLang)
   {
     string objUri = string.Empty;
-    // UNKNOWN maps to the language-neutral "uni" resources; any other value uses its enum name,
-    // such as "EN".
+    // none maps to the language-neutral "uni" resources; any other value uses its enum name,
+    // such as "en".
     string currentLang = (newLang == CyreDorUILang.none) ? "uni" : Enum.GetName(newLang.GetType(), newLang);
 
 

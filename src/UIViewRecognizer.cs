@@ -27,7 +27,7 @@ public class UIViewRecognizer : MonoBehaviour
         {
             return;
         }
-        string _closeViewName = String.Empty;
+        string _closeViewName = exitView.name + "(Clone)";
 
         if ((_appState.UIViewMode & CyreDorUIViewMode.ParentalGateView) == CyreDorUIViewMode.ParentalGateView)
         {

@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
+            Host.Print("WWW GET " + url);
             try
             {
                 var uri = new Uri(url);
@@ -21,10 +21,10 @@ namespace UnityEngine
             catch (Exception e)
             {
                 error = e.Message;
+                Host.Print("WWW error " + url + ": " + error);
             }
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return true; } }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
