@@ -15,7 +15,6 @@ public class AdsTests
     public AdsTests()
     {
         Host.Reset();
-        Messenger.eventTable.Clear();
         game = NewCamera("Main Camera");
         game.gameObject.tag = "MainCamera";
         bannerBack = NewCamera("CameraForBannerBack");
@@ -231,7 +230,6 @@ public class AdsTests
         Assert.Contains("Analytics.CustomEvent exp_app_goo_Purchase_All_TimeBefore {time_purchase=0-60m}", Host.Log);
 
         Host.Restart();
-        Messenger.eventTable.Clear();
         var global = FirstScene();
         Assert.Null(global.GetComponent<MyAdsVideoManager>());
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("MobileAds"));

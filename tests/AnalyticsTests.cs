@@ -10,7 +10,6 @@ public class AnalyticsTests
     public AnalyticsTests()
     {
         Host.Reset();
-        Messenger.eventTable.Clear();
     }
 
     static string[] Lines(string prefix)

@@ -17,11 +17,8 @@ public class DrawingTests
     public DrawingTests()
     {
         Host.Reset();
-        Messenger.eventTable.Clear();
         ScenarioPlayer.global_vars.Clear();
         ScenarioStages.Stage_Draw.OnLevelWasLoaded();
-        // An ads window left open by another test keeps the game paused.
-        typeof(MelroRexLock).GetProperty("gamePaused").SetValue(null, false);
     }
 
     // One world unit is one pixel; widgets are 60 px quads named "label:action=param".

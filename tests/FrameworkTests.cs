@@ -13,7 +13,6 @@ public class FrameworkTests
     public FrameworkTests()
     {
         Host.Reset();
-        Messenger.eventTable.Clear();
         camera = new GameObject("Main Camera").AddComponent<Camera>();
         camera.gameObject.tag = "MainCamera";
         camera.transform.position = new Vector3(0f, 0f, -10f);

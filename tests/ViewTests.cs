@@ -14,7 +14,6 @@ public class ViewTests
     public ViewTests()
     {
         Host.Reset();
-        Messenger.eventTable.Clear();
         var camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
