@@ -27,7 +27,7 @@ public class UIViewRecognizer : MonoBehaviour
         {
             return;
         }
-        string _closeViewName = exitView.name + "(Clone)";
+        string _closeViewName = exitView != null ? exitView.name + "(Clone)" : String.Empty;
 
         if ((_appState.UIViewMode & CyreDorUIViewMode.ParentalGateView) == CyreDorUIViewMode.ParentalGateView)
         {

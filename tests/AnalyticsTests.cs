@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -36,8 +35,7 @@ public class AnalyticsTests
         Assert.Empty(Lines("Firebase:").Concat(Lines("AppMetrica:")));
 
         Host.Frame();
-        // Firebase answers through a thread-pool continuation.
-        Assert.True(SpinWait.SpinUntil(() => Lines("Firebase:").Length == 2, 5000));
+        Assert.Equal(2, Lines("Firebase:").Length);
         service.TrackEvent("Third", "3");
         Assert.Equal(new[] { "Firebase: exp_app_goo_GamePLay_PersClick value=first", "Firebase: Second value=2", "Firebase: Third value=3" },
             Lines("Firebase:"));

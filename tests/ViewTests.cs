@@ -258,7 +258,15 @@ public class ViewTests
             Assert.Equal(views.Skip(i), views.Where(v => GameObject.Find(v) != null));
         }
         Escape();
-
         Assert.Equal(new[] { "Rate_App_Close", "Esc_Button_Home" }, heard);
+
+        // A view open on this screen, without an exit view: its own close handling takes the key.
+        new GameObject("GFVController").AddComponent<GFVController>();
+        Messenger.Broadcast<GameObject, GameObject>("mg_gfvCreateUIView", null, null);
+        Escape();
+        Host.Run(0.3f);
+
+        Assert.Null(GameObject.Find("GetFullVersion_EN"));
+        Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception:"));
     }
 }

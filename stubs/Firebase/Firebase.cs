@@ -1,7 +1,6 @@
-// Stand-in for the Firebase SDK (app and analytics): dependencies resolve on a later frame, each event is one log line.
+// Stand-in for the Firebase SDK (app and analytics): dependencies resolve on a later frame, on the main thread; each event is one log line.
 using System;
 using System.Globalization;
-using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Firebase
@@ -14,11 +13,23 @@ namespace Firebase
 
     public class FirebaseApp
     {
-        public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
+        public static DependencyTask CheckAndFixDependenciesAsync()
         {
-            TaskCompletionSource<DependencyStatus> source = new TaskCompletionSource<DependencyStatus>();
-            Host.Later(() => source.SetResult(DependencyStatus.Available));
-            return source.Task;
+            return new DependencyTask();
+        }
+    }
+
+    public class DependencyTask
+    {
+        public DependencyStatus Result { get; private set; }
+
+        public void ContinueWith(Action<DependencyTask> continuation)
+        {
+            Host.Later(() =>
+            {
+                Result = DependencyStatus.Available;
+                continuation(this);
+            });
         }
     }
 }
