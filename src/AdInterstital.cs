@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using GoogleMobileAds.Api;
 
@@ -41,9 +42,9 @@ public class AdInterstital : MonoBehaviour
 
         if (PlayerPrefs.HasKey("lastDate"))
         {
-            // Left unset, lastDate is DateTime.MinValue, which never matches today, so the first
-            // check resets the daily count.
-            lastDate = DateTime.Parse(PlayerPrefs.GetString("lastDate"));
+            // Left unset or unreadable, lastDate is DateTime.MinValue, which never matches today,
+            // so the first check resets the daily count.
+            DateTime.TryParse(PlayerPrefs.GetString("lastDate"), CultureInfo.InvariantCulture, DateTimeStyles.None, out lastDate);
         }
 
         adV = new InterstitialAd(interstitalID);
@@ -90,7 +91,7 @@ public class AdInterstital : MonoBehaviour
 
         if (lastDate.Day != DateTime.Now.Day || lastDate.Month != DateTime.Now.Month || lastDate.Year != DateTime.Now.Year) {
             lastDate = DateTime.Now;
-            PlayerPrefs.SetString("lastDate", lastDate.ToString());
+            PlayerPrefs.SetString("lastDate", lastDate.ToString(CultureInfo.InvariantCulture));
             PlayerPrefs.Save();
             numberOfViewsDay = 0;
             // A new day also starts a new hour window.

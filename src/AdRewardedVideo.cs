@@ -14,7 +14,7 @@ public class AdRewardedVideo : MonoBehaviour
     public AdRewardedVideo()
     {
         // RewardBasedVideoAd.Instance is shared, so every instance created adds its handlers to
-        // the same ad object.
+        // the same ad object and takes them off again in OnDestroy.
         rewardBasedVideo = RewardBasedVideoAd.Instance;
 
         rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
@@ -25,6 +25,17 @@ public class AdRewardedVideo : MonoBehaviour
         rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
         rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeavingApplication;
         RequestRewardedVideo();
+    }
+
+    protected virtual void OnDestroy()
+    {
+        rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
+        rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeavingApplication;
     }
 
     private void RequestRewardedVideo()

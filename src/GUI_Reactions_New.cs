@@ -165,14 +165,13 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
         }
     }
 	/// <summary>
-	/// True only when the active colour widget is the random swirl. It assumes random_color_swirl
-	/// is set whenever a widget is active.
+	/// True only when the active colour widget is the random swirl; false on a screen without one.
 	/// </summary>
 	private bool random_selector_is_active
 	{
 		get
 		{
-			if (color_wobble_active == null)
+			if (color_wobble_active == null || random_color_swirl == null)
 				return false;
 			return color_wobble_active.gameObject == random_color_swirl.gameObject;
 		}
@@ -568,10 +567,11 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
             random_color_used = new bool [colors_count];
         }
         int used_count = 0;
+        bool keep_current = true;
 		// Counts used slots, and permanently marks locked (MelroRexLock) colours as used. When
 		// every slot is used, it clears them all and re-marks only the current colour, so the same
-		// colour is not picked twice in a row. The loop runs until at least one slot is free. If
-		// every colour is locked, it never finds one and never exits.
+		// colour is not picked twice in a row; when the current colour is the only one left, the
+		// next pass leaves it free. If every colour is locked, it never finds one and never exits.
 		while (true) {
             used_count = 0;
     	    int i, j;
@@ -588,7 +588,9 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
             }
             // random_color_id is -1 until the first pick. Reaching this line before any pick would
             // index out of range.
-            random_color_used [random_color_id] = true;
+            if (keep_current)
+                random_color_used [random_color_id] = true;
+            keep_current = false;
         }
         
         // Picks the roll-th unused slot. Example: with 5 colours and slots 1 and 3 used,

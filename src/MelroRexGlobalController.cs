@@ -91,7 +91,7 @@ public class MelroRexGlobalController : MonoBehaviour
                 MgLocalPrefs.instance.GetInt("AdsBannerSize", ref i);
 
                 // Sizes -1 and 2 mean no banner, and Huawei devices never get one. Case -1 below
-                // is therefore never reached, and 2 has no case, leaving size null.
+                // is therefore never reached; any other unknown size gives the smart banner.
                 if (i != -1 && i != 2 && scenes.Length != 0 && !SystemInfo.deviceModel.ToLower().Contains("huawei"))
                 {
                     AdSize size = null;
@@ -103,6 +103,7 @@ public class MelroRexGlobalController : MonoBehaviour
                             size = AdSize.SmartBanner;
                             break;
                         case 0:
+                        default:
                             size = AdSize.SmartBanner;
                             break;
                         case 1:
@@ -294,7 +295,7 @@ public class MelroRexGlobalController : MonoBehaviour
         else if (minutes < 24f * 60f)
             returnStr = "360-24h";
         else if (minutes < 2f * 24f * 60f)
-            returnStr = "24-48m";
+            returnStr = "24-48h";
         else
             returnStr = "everything else in general";
 

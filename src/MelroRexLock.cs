@@ -262,7 +262,9 @@ public class MelroRexLock : BaseBehavior
 
     private void rewardGrantedAction()
     {
-        rewardWasGranted = true;
+        // A reward after its close cancels the pending bad close; before it, it marks that close.
+        rewardWasGranted = needSendBadClose >= 5;
+        needSendBadClose = 5;
 
         GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(eventRewardName, new System.Collections.Generic.Dictionary<string, object>
         {

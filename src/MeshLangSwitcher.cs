@@ -58,6 +58,7 @@ public class MeshLangSwitcher : BaseLangSwitcher
     // none maps to the language-neutral "uni" resources; any other value uses its enum name,
     // such as "en".
     string currentLang = (newLang == CyreDorUILang.none) ? "uni" : Enum.GetName(newLang.GetType(), newLang);
+    string requestedLang = currentLang;
 
 
     if (!string.IsNullOrEmpty(rootMeshLocation))
@@ -102,12 +103,12 @@ public class MeshLangSwitcher : BaseLangSwitcher
         // below do not affect other objects using the shared material.
         Material clonedMatNewTexture = _renderer.material;
 
+        // Textures start again from the requested language, with the same fallbacks as the mesh.
+        currentLang = requestedLang;
         objUri = _suffixTextureUri + currentLang;
         Texture2D objTextureNewLang = Resources.Load<Texture2D>(objUri);
 
         
-        // currentLang carries over from the mesh lookup, so textures start from the language that
-        // resolved the mesh.
         if (objTextureNewLang == null)
         {
           if (currentLang != "uni")

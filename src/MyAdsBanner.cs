@@ -85,7 +85,7 @@ public class MyAdsBanner : AdMobBanner {
 
 		foreach (GameObject sp in GameObject.FindGameObjectsWithTag("MoveDownIfBanner")) {
 			var s=sp.GetComponent<SpriteGUIWidget>();
-			s.AlignmentOffset.y = -0.05f;
+			s.AlignmentOffset.y = 0f;
 		}
 }
 

@@ -48,8 +48,9 @@ public class MyAdsVideoManager : AdRewardedVideo {
 				senderLock.adsWatched ();
 		}
 
-		void OnDestroy()
+		protected override void OnDestroy()
 		{
+				base.OnDestroy ();
 				MyAdsVideoManager.instance = null;
 		}
 

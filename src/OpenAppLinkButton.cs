@@ -64,7 +64,7 @@ public class OpenAppLinkButton : ButtonWidget
         get
         {
             // Default event type when none is set.
-            return !string.IsNullOrEmpty(uaEventType) ? uaEventType : "general.";
+            return !string.IsNullOrEmpty(uaEventType) ? uaEventType : "general";
         }
     }
 

@@ -88,6 +88,7 @@ public class ScreenFader : MonoBehaviour
 				if (direction > 1)
 				{
 					direction--;
+					flash_time_start = Time.time;
 				}
 				else
 				{

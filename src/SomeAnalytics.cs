@@ -290,6 +290,8 @@ public class SomeAnalytics : MonoBehaviour
 
     void sceneDraw()
     {
+        measureTime();
+
         currentAction = CurrentAction.draw;
         timeActionStart = Time.realtimeSinceStartup;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using GoogleMobileAds.Api;
@@ -60,6 +61,8 @@ public class AdsTests
             "AdsBannerScenes", "choose,draw", "AdsBannerSize", 1, "AdsBannerPosition", 1);
 
         var global = FirstScene();
+        var moved = new GameObject("moved").AddComponent<SpriteGUIWidget>();
+        moved.gameObject.tag = "MoveDownIfBanner";
 
         Assert.Contains("MobileAds: Initialize ca-app-pub-0000000000000000~1000000000", Host.Log);
         Assert.Contains("UnityAds: GDPR consent True", Host.Log);
@@ -72,6 +75,7 @@ public class AdsTests
 
         Messenger.Broadcast("Playing");
         AssertRect(0f, 1f, game);
+        Assert.Equal(0f, moved.AlignmentOffset.y);
 
         Messenger.Broadcast("sceneChoose");
         Host.Frame();
@@ -81,6 +85,16 @@ public class AdsTests
         Host.Frame();
         AssertRect(0f, 1f, game);
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void UnknownBannerSizeGivesTheSmartBanner()
+    {
+        Prefs("AdsStartShowFrom", 1, "AdsBannerScenes", "draw", "AdsBannerSize", 7, "AdsBannerPosition", 1);
+        FirstScene();
+
+        Messenger.Broadcast("Drawing");
+        AssertRect(BannerShare, 1f - BannerShare, game);
     }
 
     [Fact]
@@ -197,6 +211,24 @@ public class AdsTests
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
     }
 
+    [Fact]
+    public void RewardReachesTheLockAfterTheVideoManagerIsReplaced()
+    {
+        Prefs("AdsUnlockCountPers", 1, "AdsLockedPers", "bat", "AdsBannerSize", -1);
+        UnityEngine.Object.Destroy(FirstScene());
+        Host.Frame();
+        FirstScene();
+        new GameObject("CanvasForAdsWindow");
+        new GameObject("Input").AddComponent<InputMT>();
+        var bat = Lock(MelroRexLock.Pers.bat);
+        Host.Frame();
+
+        bat.press();
+        Host.Frame();
+        Watch();
+        Assert.False(bat);
+    }
+
     static void Purchase(string product, bool succeeded)
     {
         var listeners = (Callback<IAPAction, string, bool, string>)Messenger.eventTable["mg_iapActionComplete"];
@@ -272,6 +304,26 @@ public class AdsTests
         AdInterstital.numberOfViewsDay = dayViews;
 
         Assert.Equal(shows, ad.IsLoaded());
+    }
+
+    [Fact]
+    public void InterstitialReadsItsSavedDateUnderAnotherLocale()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
+            AdInterstital.lastDate = DateTime.MinValue;
+            new AdInterstital().IsLoaded();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            AdInterstital.lastDate = DateTime.MinValue;
+            new AdInterstital();
+            Assert.Equal(DateTime.Now.Date, AdInterstital.lastDate.Date);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Theory]

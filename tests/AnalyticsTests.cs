@@ -78,7 +78,7 @@ public class AnalyticsTests
     [Theory]
     [InlineData(typeof(MelroRexGlobalController), "getTime1", 9.99f, "0-10m")]
     [InlineData(typeof(MelroRexGlobalController), "getTime1", 10f, "10-20m")]
-    [InlineData(typeof(MelroRexGlobalController), "getTime1", 1440f, "24-48m")]
+    [InlineData(typeof(MelroRexGlobalController), "getTime1", 1440f, "24-48h")]
     [InlineData(typeof(MelroRexGlobalController), "getTime1", 2880f, "everything else in general")]
     [InlineData(typeof(MelroRexGlobalController), "getTime2", 59, "0-60m")]
     [InlineData(typeof(MelroRexGlobalController), "getTime2", 60, "60-360m")]

@@ -45,13 +45,17 @@ public class DrawingTests
         var root = new GameObject("GUI", typeof(SpriteGUIController)).transform;
         for (int i = 0; i < colors.Length; i++)
             Widget(colors[i], root, -500f + 100f * i, -300f);
-        var random = Widget("09_random:color=random", root, 500f, -300f);
-        random.AddComponent<WidgetSwirlReaction>();
-        foreach (var name in randoms)
+        // A null list builds a screen without the random widget.
+        if (randoms != null)
         {
-            var child = new GameObject(name);
-            child.transform.parent = random.transform;
-            randomColors.Add(child);
+            var random = Widget("09_random:color=random", root, 500f, -300f);
+            random.AddComponent<WidgetSwirlReaction>();
+            foreach (var name in randoms)
+            {
+                var child = new GameObject(name);
+                child.transform.parent = random.transform;
+                randomColors.Add(child);
+            }
         }
         var actions = new[] { "prev", "next", "home", "cheat", "drawing", "dancing" };
         for (int i = 0; i < actions.Length; i++)
@@ -196,6 +200,30 @@ public class DrawingTests
             Assert.False(blueLocked && picked.StartsWith("03_blue"));
             last = picked;
         }
+    }
+
+    [Fact]
+    public void RandomPickRepeatsTheOnlyUnlockedColour()
+    {
+        Build(new[] { "01_red:color=255,0,0", "02_green:color=0,255,0" });
+        var locker = new GameObject("lock").AddComponent<MelroRexLock>();
+        locker.enabled = false;
+        locker.transform.parent = widgets["02_green:color=0,255,0"].transform;
+
+        Assert.Equal("01_red:color=255,0,0", Spin());
+        Assert.Equal("01_red:color=255,0,0", Spin());
+    }
+
+    [Fact]
+    public void WithoutARandomWidgetTheDrawStageReselectsTheCrayon()
+    {
+        Build(new[] { "01_red:color=255,0,0", "02_green:color=0,255,0" }, null);
+        Tap("01_red:color=255,0,0");
+        ScenarioStages.Stage_Draw.trigger_random_color = true;
+        Host.Run(0.2f);
+
+        AssertColor(255, 0, 0, 255);
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
     }
 
     // firstRate / chancer / viewRate: -1 leaves the pref unset.

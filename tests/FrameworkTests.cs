@@ -65,9 +65,9 @@ public class FrameworkTests
             "UI/Meshes/mark_uni_mesh.obj", "UI/Textures/mark_en.png", "UI/Textures/mark_de.png");
         app.currentLang = CyreDorUILang.de;
 
-        // The texture search starts from the language that found the mesh, so mark_de is passed over.
+        // Mesh and texture each search from the requested language.
         Assert.Equal("sign_en_mesh sign_uni", Shown(ViewTests.SceneObject<MeshLangSwitcher>("sign")));
-        Assert.Equal("mark_uni_mesh mark_en", Shown(ViewTests.SceneObject<MeshLangSwitcher>("mark")));
+        Assert.Equal("mark_uni_mesh mark_de", Shown(ViewTests.SceneObject<MeshLangSwitcher>("mark")));
     }
 
     [Fact]
