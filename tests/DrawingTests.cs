@@ -180,6 +180,14 @@ public class DrawingTests
         AssertColor(r, g, b, a);
     }
 
+    // A rewarded-video lock on the widget, idle, as the random pick sees it.
+    void Lock(string widget)
+    {
+        var locker = new GameObject("lock").AddComponent<MelroRexLock>();
+        locker.enabled = false;
+        locker.transform.parent = widgets[widget].transform;
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -187,11 +195,7 @@ public class DrawingTests
     {
         Build(new[] { "01_red:color=255,0,0", "02_green:color=0,255,0", "03_blue:color=0,0,255" });
         if (blueLocked)
-        {
-            var locker = new GameObject("lock").AddComponent<MelroRexLock>();
-            locker.enabled = false;
-            locker.transform.parent = widgets["03_blue:color=0,0,255"].transform;
-        }
+            Lock("03_blue:color=0,0,255");
         string last = null;
         for (int i = 0; i < 6; i++)
         {
@@ -206,9 +210,7 @@ public class DrawingTests
     public void RandomPickRepeatsTheOnlyUnlockedColour()
     {
         Build(new[] { "01_red:color=255,0,0", "02_green:color=0,255,0" });
-        var locker = new GameObject("lock").AddComponent<MelroRexLock>();
-        locker.enabled = false;
-        locker.transform.parent = widgets["02_green:color=0,255,0"].transform;
+        Lock("02_green:color=0,255,0");
 
         Assert.Equal("01_red:color=255,0,0", Spin());
         Assert.Equal("01_red:color=255,0,0", Spin());
