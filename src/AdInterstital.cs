@@ -14,7 +14,7 @@ public class AdInterstital : MonoBehaviour
     /// run or the id is null.
     /// </summary>
     private string interstitalID = AdmobSettings.androidInterstitalID;
-	private InterstitialAd adV;
+	private InterstitialAd interstitialAd;
 
     public static DateTime lastDate;
 
@@ -47,19 +47,19 @@ public class AdInterstital : MonoBehaviour
             DateTime.TryParse(PlayerPrefs.GetString("lastDate"), CultureInfo.InvariantCulture, DateTimeStyles.None, out lastDate);
         }
 
-        adV = new InterstitialAd(interstitalID);
+        interstitialAd = new InterstitialAd(interstitalID);
         AdRequest request = new AdRequest.Builder().Build();
-        adV.LoadAd(request);
+        interstitialAd.LoadAd(request);
         // Called when an ad request has successfully loaded.
-        this.adV.OnAdLoaded += this.HandleOnAdLoaded;
+        this.interstitialAd.OnAdLoaded += this.HandleOnAdLoaded;
         // Called when an ad request failed to load.
-        this.adV.OnAdFailedToLoad += this.HandleOnAdFailedToLoad;
+        this.interstitialAd.OnAdFailedToLoad += this.HandleOnAdFailedToLoad;
         // Called when an ad is shown.
-        this.adV.OnAdOpening += this.HandleOnAdOpened;
+        this.interstitialAd.OnAdOpening += this.HandleOnAdOpened;
         // Called when the ad is closed.
-        this.adV.OnAdClosed += this.HandleOnAdClosed;
+        this.interstitialAd.OnAdClosed += this.HandleOnAdClosed;
         // Called when the ad click caused the user to leave the application.
-        this.adV.OnAdLeavingApplication += this.HandleOnAdLeavingApplication;
+        this.interstitialAd.OnAdLeavingApplication += this.HandleOnAdLeavingApplication;
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ public class AdInterstital : MonoBehaviour
     {
         numberOfViewsHour++;
         numberOfViewsDay++;
-        this.adV.Show();
+        this.interstitialAd.Show();
     }
 
 
@@ -104,7 +104,7 @@ public class AdInterstital : MonoBehaviour
         {
             return false;
         } else {
-			return this.adV.IsLoaded ();
+			return this.interstitialAd.IsLoaded ();
         }
     }
 
@@ -123,7 +123,7 @@ public class AdInterstital : MonoBehaviour
     public void HandleOnAdClosed(object sender, EventArgs args)
     {
         // Releases the native ad once it has been closed.
-        adV.Destroy();
+        interstitialAd.Destroy();
     }
 
     public void HandleOnAdLeavingApplication(object sender, EventArgs args)

@@ -55,11 +55,10 @@ public class AdmobSettings
     /// </summary>
     public static AdmobSettings CreateInstance()
     {
-        AdmobSettings ads = null;
         // Resources.Load returns null when the file is missing, and reading text then throws
         // NullReferenceException.
         TextAsset textAsset = Resources.Load<TextAsset>("mtk/admob/AdMobSettings");
-        ads = JsonUtility.FromJson<AdmobSettings>(textAsset.text);
+        AdmobSettings ads = JsonUtility.FromJson<AdmobSettings>(textAsset.text);
 
         // Copied into statics so other classes can read the ids without holding this instance.
         androidAppId = ads._androidAppId;

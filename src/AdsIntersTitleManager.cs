@@ -40,11 +40,11 @@ public class AdsIntersTitleManager : MonoBehaviour {
 		if (current >= target) {
 
 
-			var analyticsKeyPrefix = MtkSomeAnalytics.currentGameLaunchCount == 1
+			var analyticsAction = MtkSomeAnalytics.currentGameLaunchCount == 1
 				? "1_PersClickWithAds"
 					: "PersClickWithAds";
 			var analyticsKey = AnalyticsKey.Create (
-				                           new AppAnalyticsKey ("GamePLay", analyticsKeyPrefix).SetStore ().MarkAsExperimental ());
+				                           new AppAnalyticsKey ("GamePLay", analyticsAction).SetStore ().MarkAsExperimental ());
 
 			var analyticsKeyCountGames = AnalyticsKey.Create(
 				new AppAnalyticsKey("Ads", "CountGames").SetStore().MarkAsExperimental());

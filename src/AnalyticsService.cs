@@ -83,23 +83,19 @@ public class AnalyticsService : GlobalSingletonBehaviour<AnalyticsService>
         Type type = value.GetType();
         if (type == typeof(int))
         {
-            int intValue = (int)value;
-            return new Parameter(key, intValue);
+            return new Parameter(key, (int)value);
         }
         else if (type == typeof(long))
         {
-            long intValue = (long)value;
-            return new Parameter(key, intValue);
+            return new Parameter(key, (long)value);
         }
         else if (type == typeof(float))
         {
-            float intValue = (float)value;
-            return new Parameter(key, intValue);
+            return new Parameter(key, (float)value);
         }
         else if (type == typeof(double))
         {
-            double intValue = (double)value;
-            return new Parameter(key, intValue);
+            return new Parameter(key, (double)value);
         }
 
         return new Parameter(key, value.ToString());

@@ -141,9 +141,9 @@ public partial class AppSettings
                     _bundleVersions = new Dictionary<CyreDorType, string>();
                 }
 
-                string v = _bundleVersions.SafeGet(activeAppType, "1.0.0.0");
-                var av = GetVersion(v);
-                return MgCommonUtils.GetAssetBundleCode(av);
+                string bundleVersion = _bundleVersions.SafeGet(activeAppType, "1.0.0.0");
+                var version = GetVersion(bundleVersion);
+                return MgCommonUtils.GetAssetBundleCode(version);
             }
         }
 
@@ -417,8 +417,7 @@ public partial class AppSettings
 
         public string GetFullVersionUri()
         {
-            string fullVersionId = string.Empty;
-            fullVersionId = GetBundleIdentifier(CyreDorType.paid);
+            string fullVersionId = GetBundleIdentifier(CyreDorType.paid);
 
             return MgCommonUtils.GetAppStoreUriWithoutRef(fullVersionId);
         }

@@ -36,9 +36,9 @@ public partial class AppSettings
                     {
                         _supportedLang = new Dictionary<CyreDorUILang, bool>();
                     }
-                    var flags = Enum.GetValues(typeof(CyreDorUILang));
+                    var langs = Enum.GetValues(typeof(CyreDorUILang));
 
-                    foreach (CyreDorUILang ul in flags)
+                    foreach (CyreDorUILang ul in langs)
                     {
                         if (!_supportedLang.ContainsKey(ul))
                         {

@@ -60,8 +60,7 @@ public class Banner_Cross_Control : MonoBehaviour
     {
         Vector3 min = new Vector3(Mathf.Min(b1.min.x, b2.min.x), Mathf.Min(b1.min.y, b2.min.y), Mathf.Min(b1.min.z, b2.min.z));
         Vector3 max = new Vector3(Mathf.Max(b1.max.x, b2.max.x), Mathf.Max(b1.max.y, b2.max.y), Mathf.Max(b1.max.z, b2.max.z));
-        Bounds result = new Bounds((max + min) / 2, max - min);
-        return result;
+        return new Bounds((max + min) / 2, max - min);
     }
 	
 

@@ -17,13 +17,11 @@ public class ChooseScriptMini : MonoBehaviour
 	//------------------------------------------------------------------------------
 	int GetValue(string NameVar)
 	{
-		int value = 0;
 		if (ScenarioPlayer.global_vars.ContainsKey(NameVar)!=true) 
 		{
 			return 0;
 		}
-		value = System.Convert.ToInt32(ScenarioPlayer.global_vars[NameVar]);
-		return value;
+		return System.Convert.ToInt32(ScenarioPlayer.global_vars[NameVar]);
 	}
 	//------------------------------------------------------------------------------
 	void SetValue(string NameVar, int VarValue)

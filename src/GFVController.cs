@@ -29,7 +29,7 @@ public class GFVController : GlobalSingletonBehaviour<GFVController>
 
     if (goprefab == null) return false;
 
-    _gfvUIViewInstance = (GameObject)Instantiate(goprefab);
+    _gfvUIViewInstance = Instantiate(goprefab);
     _gfvUIViewMode = AppSettings.instance.iap.getFullVersionViewMode;
     // The view mode bit is ORed into the app state so that other widgets can see the view is
     // showing; RealaseUIView clears the same bit.
