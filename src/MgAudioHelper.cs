@@ -13,10 +13,10 @@ public static class MgAudioHelper
     /// Reuses an existing object with this name or creates one that survives scene loads; the clip
     /// is loaded only when the object is created here, so an existing object keeps its own clip.
     /// </summary>
-    private static bool _InitAudioClick(string audioObjectName = defAudioObjectName, string audioClip = "")
+    private static bool _InitAudioClick(string audioObjectName = defAudioObjectName, string audioClipUri = "")
     {
         // An empty clip path falls back to the click sound path from the app settings.
-        if(string.IsNullOrEmpty(audioClip)) audioClip = AppSettings.instance.ui.uriClick;
+        if(string.IsNullOrEmpty(audioClipUri)) audioClipUri = AppSettings.instance.ui.uriClick;
 
         GameObject audioObject = GameObject.Find(audioObjectName);
         if(audioObject == null)
@@ -29,7 +29,7 @@ public static class MgAudioHelper
             _audioSourceClick.rolloffMode = AudioRolloffMode.Custom;
             _audioSourceClick.maxDistance = 1000000.0f; //есть Эффекты, звук которых должен быть слышан на всем игровом поле
 
-            _audioSourceClick.clip = Resources.Load<AudioClip>(audioClip);
+            _audioSourceClick.clip = Resources.Load<AudioClip>(audioClipUri);
         }
         else
         {

@@ -6,7 +6,7 @@ public class MtkSomeAnalytics : MonoBehaviour
     /// <summary>
     /// DateTime ticks are 100 ns, so 600,000,000 ticks make one minute.
     /// </summary>
-    public const long TicksToMinutes = 600000000L;
+    public const long TicksToMinutes = TimeSpan.TicksPerMinute;
 
     private const string KEY_CURRENT_GAME_LAUNCH_COUNT = "CurrentGameLaunchCount";
     private const string KEY_TIME_FIRST_LAUNCH_IN_MINUTES = "TimeFristLaunchInMinutes";
@@ -21,7 +21,7 @@ public class MtkSomeAnalytics : MonoBehaviour
         {
             // Minutes since the first launch, from absolute minute counts since year 1; that count
             // is near 1.06 billion today, still under int.MaxValue.
-            return (int)(DateTime.Now.Ticks / TicksToMinutes) - timeFirstLaunchInMinutes; ;
+            return (int)(DateTime.Now.Ticks / TicksToMinutes) - timeFirstLaunchInMinutes;
         }
     }
 
@@ -41,27 +41,26 @@ public class MtkSomeAnalytics : MonoBehaviour
     {
         GameObject.DontDestroyOnLoad(gameObject);
 
-        // temp stays 0 when no stored count exists, so the first launch counts as 1.
-        int temp = 0;
-        MgLocalPrefs.instance.GetInt(KEY_CURRENT_GAME_LAUNCH_COUNT, ref temp);
-        currentGameLaunchCount = temp + 1;
+        // storedValue stays 0 when no stored count exists, so the first launch counts as 1.
+        int storedValue = 0;
+        MgLocalPrefs.instance.GetInt(KEY_CURRENT_GAME_LAUNCH_COUNT, ref storedValue);
+        currentGameLaunchCount = storedValue + 1;
         MgLocalPrefs.instance.SetInt(KEY_CURRENT_GAME_LAUNCH_COUNT, currentGameLaunchCount);
 
         // First launch time is written only once and kept afterwards.
-        if (MgLocalPrefs.instance.GetInt(KEY_TIME_FIRST_LAUNCH_IN_MINUTES, ref temp))
+        if (MgLocalPrefs.instance.GetInt(KEY_TIME_FIRST_LAUNCH_IN_MINUTES, ref storedValue))
         {
-            timeFirstLaunchInMinutes = temp;
+            timeFirstLaunchInMinutes = storedValue;
         } else 
         {
-            DateTime tt = DateTime.Now;
-            timeFirstLaunchInMinutes = (int)(tt.Ticks / TicksToMinutes);
+            timeFirstLaunchInMinutes = (int)(DateTime.Now.Ticks / TicksToMinutes);
             MgLocalPrefs.instance.SetInt(KEY_TIME_FIRST_LAUNCH_IN_MINUTES, timeFirstLaunchInMinutes);
         }
 
 
-        temp = 0;
-        MgLocalPrefs.instance.GetInt(KEY_TOTAL_GAME_TIME_IN_MINUTES, ref temp);
-        _totalGameTimeInMinutes = temp;
+        storedValue = 0;
+        MgLocalPrefs.instance.GetInt(KEY_TOTAL_GAME_TIME_IN_MINUTES, ref storedValue);
+        _totalGameTimeInMinutes = storedValue;
         timeSessionsStart = DateTime.Now.Ticks;
 
         MgLocalPrefs.instance.Save(true);

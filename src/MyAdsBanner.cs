@@ -50,11 +50,11 @@ public class MyAdsBanner : AdMobBanner {
 
 		// Every camera but the one named CameraForBannerBack is shrunk to the area outside the
 		// banner.
-		foreach (Camera narrimag in Camera.allCameras) {
-			if(narrimag.gameObject.name=="CameraForBannerBack"){
-				narrimag.rect = new Rect(0,lower,1,heightScaled);
+		foreach (Camera camera in Camera.allCameras) {
+			if(camera.gameObject.name=="CameraForBannerBack"){
+				camera.rect = new Rect(0,lower,1,heightScaled);
 			}else{
-				narrimag.rect = new Rect(0,upper,1,posLower);
+				camera.rect = new Rect(0,upper,1,posLower);
 			}
 		}
 

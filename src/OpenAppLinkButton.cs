@@ -45,7 +45,7 @@ public class OpenAppLinkButton : ButtonWidget
             widgetSettings.parentalGate = !_appIsInstalled;
             if (!SysUtilsProxy.isTV) 
             {
-                widgetSettings.parentalGate = _parentalGateState ? true : false;
+                widgetSettings.parentalGate = _parentalGateState;
             }
             else
             {

@@ -54,11 +54,11 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
     {
       // Depends on a settings entry existing for the current runtime platform;
       // activePlatformSettings indexes the dictionary directly.
-      var _appStore = instance.activePlatformSettings.appStore;
+      var appStore = instance.activePlatformSettings.appStore;
 
       // Builds "<name>_<platform>_<store>", for example "Atlas" with platform X and store std
       // gives "Atlas_X_std", depending on how ConvertToString renders each enum.
-      return assetName + "_" + MgUnityHelper.platform.ConvertToString() + "_" + _appStore.ConvertToString();
+      return assetName + "_" + MgUnityHelper.platform.ConvertToString() + "_" + appStore.ConvertToString();
     }
 
     #endregion

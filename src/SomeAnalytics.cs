@@ -146,8 +146,8 @@ public class SomeAnalytics : MonoBehaviour
     {
         int adsInterpageCurrentCounter = 0;
         int adsInterpageCounter = 0;
-        MgLocalPrefs.instance.GetInt("AdsInterpageCurrentCount", ref adsInterpageCurrentCounter);
-        MgLocalPrefs.instance.GetInt("AdsInterpageCount", ref adsInterpageCounter);
+        MgLocalPrefs.instance.GetInt(PrefsName.ADS_INTERPAGE_CURRENT_COUNT, ref adsInterpageCurrentCounter);
+        MgLocalPrefs.instance.GetInt(PrefsName.ADS_INTERPAGE_COUNT, ref adsInterpageCounter);
 
         adsInterpageCurrentCounter++;
         if (adsInterpageCurrentCounter >= adsInterpageCounter)
@@ -240,16 +240,16 @@ public class SomeAnalytics : MonoBehaviour
     }
 
     /// <summary>
-    /// gone=true marks an ad as shown and starts its timer; false reports the whole seconds since
+    /// shown=true marks an ad as shown and starts its timer; false reports the whole seconds since
     /// then and clears the pending ad type.
     /// </summary>
-    public static void send_ads_advertising(string adsType, bool gone)
+    public static void send_ads_advertising(string adsType, bool shown)
     {
         Dictionary<string, object> eventValues = new Dictionary<string, object> {
 			{ "type" , adsType }
 		};
 
-        if (gone)
+        if (shown)
         {
             lastAdsType = adsType;
 

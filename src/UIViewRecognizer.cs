@@ -12,8 +12,8 @@ public class UIViewRecognizer : MonoBehaviour
 
     private AppState _appState;
     private bool _destroyingView;
-    private GameObject _obj;
-    private OpenUIView _exitView;
+    private GameObject _closingView;
+    private OpenUIView _openUIView;
     private float _timeClose;
 
     /// <summary>
@@ -34,11 +34,11 @@ public class UIViewRecognizer : MonoBehaviour
             return;
         }
 
-        _obj = GameObject.Find(_closeViewName);
+        _closingView = GameObject.Find(_closeViewName);
 
-        if (_obj != null)
+        if (_closingView != null)
         {
-            CloseUIView hideButton = _obj.GetComponentInChildren<CloseUIView>();
+            CloseUIView hideButton = _closingView.GetComponentInChildren<CloseUIView>();
             if (hideButton == null)
             {
                 return;
@@ -60,17 +60,17 @@ public class UIViewRecognizer : MonoBehaviour
     {
         Messenger.AddListener<CyreDorUIViewMode>("CyreDorUIViewEvent.CloseUIView", OnCloseUIView);
         _appState = GlobalSingletonBehaviour<AppState>.instance;
-        _exitView = this.GetComponent<OpenUIView>();
+        _openUIView = this.GetComponent<OpenUIView>();
     }
 
     void Update()
     {
         if (_destroyingView)
         {
-            if (_obj == null || (Time.time - _timeClose) > 1f)
+            if (_closingView == null || (Time.time - _timeClose) > 1f)
             {
                 _destroyingView = false;
-                _obj = null;
+                _closingView = null;
             }
         }
         else
@@ -123,7 +123,7 @@ public class UIViewRecognizer : MonoBehaviour
                         return;
                     }
 
-                    GameObject exitView = Instantiate(this.exitView) as GameObject;
+                    GameObject exitView = Instantiate(this.exitView);
 
                     // Marks the exit view as open so the next press closes it instead of creating
                     // another.
@@ -142,13 +142,12 @@ public class UIViewRecognizer : MonoBehaviour
         if (mode != ExitViewMode)
             return;
 
-        AppState app = GlobalSingletonBehaviour<AppState>.instance;
-        app.UIViewMode &= ~ExitViewMode;
+        GlobalSingletonBehaviour<AppState>.instance.UIViewMode &= ~ExitViewMode;
     }
     void OnDestroy()
     {
         _appState = null;
-        _exitView = null;
-        _obj = null;
+        _openUIView = null;
+        _closingView = null;
     }
 }
