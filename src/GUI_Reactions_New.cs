@@ -75,9 +75,9 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
     {
         var color_settings = ContourAnalyzisSettings.Instance;
         ObjectUtils.WalkHierarchy (MonoBehaviourSingleton <SpriteGUIController>.Instance.transform, child => {
-            string color = child.name;
-            if (color.Contains (":color=")) {
-                if (color.EndsWith ("random")) {
+            string child_name = child.name;
+            if (child_name.Contains (":color=")) {
+                if (child_name.EndsWith ("random")) {
                     random_color_swirl = child.GetComponent <WidgetSwirlReaction> ();
                     foreach (Transform tch in child) {
                         if (!tch.name.Contains (":color=")) continue;
@@ -89,21 +89,21 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
                 if (wobble != null) {
 					color_wobbles.Add (wobble);
                 }
-            } else if (color.EndsWith (":prev")) {
+            } else if (child_name.EndsWith (":prev")) {
 				ArrowPrev = child.gameObject;
                 if (child.childCount > 0) {
                     ArrowPrevOff = child.GetChild(0).gameObject;
                 }
 				WobblePrev = ArrowPrev.GetComponent <WidgetWobbleReaction> ();
-            } else if (color.EndsWith (":next")) {
+            } else if (child_name.EndsWith (":next")) {
 				ArrowNext = child.gameObject;
                 if (child.childCount > 0) {
                     ArrowNextOff = child.GetChild(0).gameObject;
                 }
 				WobbleNext = ArrowNext.GetComponent <WidgetWobbleReaction> ();
-            } else if (color.EndsWith (":home")) {
+            } else if (child_name.EndsWith (":home")) {
                 var home = child.GetComponent <WidgetWobbleReaction> ();
-            } else if (color.EndsWith (":cheat")) {
+            } else if (child_name.EndsWith (":cheat")) {
                 var cheat = child.GetComponent <WidgetWobbleReaction> ();
                 if (HideCheatButton)
                     ObjectUtils.Dispose(child);
@@ -191,7 +191,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
 	void ShowRate ()
 	{
 		GameObject fon = GameObject.Find ("UIContainer");
-		GameObject menu = (GameObject)Instantiate (Rate_App_Menu);
+		GameObject menu = Instantiate (Rate_App_Menu);
 		menu.transform.parent = fon.transform;
 		Camera cam = Camera.main;
 		menu.transform.position = cam.transform.position + Vector3.forward * 15f;
@@ -217,18 +217,17 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
 		// The rating flow runs only when no review has been recorded and drawing has finished.
 		bool not_review = !(PlayerPrefs.HasKey( review_key ) && PlayerPrefs.GetInt( review_key ) > 0);
 		bool end_draw = ScenarioPlayer.GetBoolVar("[enddraw]", false, false);
-		bool hide = not_review;
-		if (end_draw && hide){
+		if (end_draw && not_review){
 			// FirstRate counts down presses: the rating prompt appears when it reaches 1, and
 			// other presses go home. After that, Chancer counts presses until it reaches ViewRate
 			// (default 4). ShowRate resets Chancer to 0.
-			int chancer = PlayerPrefs.GetInt("FirstRate");
-			if (chancer > 0){
-				if (chancer-1 == 0){
+			int first_rate = PlayerPrefs.GetInt("FirstRate");
+			if (first_rate > 0){
+				if (first_rate-1 == 0){
 					PlayerPrefs.SetInt("FirstRate", 0);
 					ShowRate();
 				}else{
-					PlayerPrefs.SetInt("FirstRate", chancer-1);
+					PlayerPrefs.SetInt("FirstRate", first_rate-1);
 					home_now();
 				}
 			}else{
@@ -344,7 +343,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
 
         var color_settings = ContourAnalyzisSettings.Instance;
 
-        // Delayed by two rendered frames after the draw stage raises its flag (see line 335). When
+        // Delayed by two rendered frames after the draw stage raises its flag (checked below). When
         // the delay ends, it reselects the last non-eraser colour, and re-spins the swirl if that
         // colour was the random selector.
         if (trigger_random_color_allowed > 0 && Time.renderedFrameCount > trigger_random_color_allowed) {
@@ -354,8 +353,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
 				random_color_swirl.TriggerReaction ();
         }
         if (ScenarioStages.Stage_Draw.trigger_random_color) {
-            // A value of -1 means no reselect is pending. The check on line 328 requires a value
-            // above 0.
+            // A value of -1 means no reselect is pending. The check above requires a value above 0.
             trigger_random_color_allowed = Time.renderedFrameCount + 2;
             ScenarioStages.Stage_Draw.trigger_random_color = false;
         }
@@ -388,12 +386,12 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
         if (gui_widget != null && mouse.GetButtonDown (0))
         {
             
-            string color = gui_widget.name;
+            string widget_name = gui_widget.name;
             
             // Widget names follow "label:action=param". The first split takes everything after
             // ':'; the second leaves only the action word in action, and the parameter goes to
             // color_param.
-            string action = SplitStr (ref color, ":");
+            string action = SplitStr (ref widget_name, ":");
 			string color_param = SplitStr (ref action, "=");
 			WidgetWobbleReaction color_wobble = gui_widget.GetComponent <WidgetWobbleReaction> ();
 			
@@ -405,18 +403,18 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
                         // A locked colour carries a MelroRexLock child. Pressing it calls press()
                         // on that lock instead of selecting the colour, and no Pencil event is
                         // sent.
-                        var pers = color_wobble.gameObject.GetComponentInChildren<MelroRexLock>();
-                        if (pers == null)
+                        var color_lock = color_wobble.gameObject.GetComponentInChildren<MelroRexLock>();
+                        if (color_lock == null)
                         {
                             string persColor = SomeAnalytics.ColorToColor(color_wobble.name);
                             //TRACK EVENT
-                            string keyThird = AnalyticsKey.Create(new AppAnalyticsKey("GamePlay", "Pencil").SetStore().MarkAsExperimental());
-                            GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(keyThird,
+                            string pencil_key = AnalyticsKey.Create(new AppAnalyticsKey("GamePlay", "Pencil").SetStore().MarkAsExperimental());
+                            GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(pencil_key,
                                 new Dictionary<string, object> { { SomeAnalytics.lastPers, persColor } });
 							SelectColor (color_wobble);
                         }else
                         {
-                            pers.press();
+                            color_lock.press();
                         }
                     }
                     break;
@@ -655,7 +653,7 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
 
 		color_wobble_active = color_wobble;
 		ParseColor (color_wobble.name);
-        // The eraser is never remembered as the last colour, so the delayed reselect on line 330
+        // The eraser is never remembered as the last colour, so the delayed reselect in Update
         // restores a real crayon.
         if (!color_wobble.name.EndsWith ("eraser")) { // Handled by pressing eraser widget.
             last_selected_noneraser = color_wobble;
@@ -713,11 +711,11 @@ public class GUI_Reactions_New : MonoBehaviourSingleton <GUI_Reactions_New> {
     /// </summary>
     string SplitStr(ref string ws, string sep)
     {
-        int color_seekpos = ws.IndexOf(sep);
-        if (color_seekpos < 0)
+        int sep_pos = ws.IndexOf(sep);
+        if (sep_pos < 0)
             return string.Empty;
-        var result = ws.Substring(color_seekpos + sep.Length);
-        ws = ws.Substring(0, color_seekpos);
+        var result = ws.Substring(sep_pos + sep.Length);
+        ws = ws.Substring(0, sep_pos);
         return result;
     }
 }

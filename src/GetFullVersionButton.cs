@@ -83,8 +83,7 @@ public class GetFullVersionButton : ButtonWidget {
     // example "GetFullVersionButton-MenuButton".
     if (gfvController.senderEvent != null)
     {
-      var EV = gfvController.senderEvent;
-      targetName = EV.name;
+      targetName = gfvController.senderEvent.name;
       headerName += "-" + targetName;
     }
 

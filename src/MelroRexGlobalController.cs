@@ -41,7 +41,7 @@ public class MelroRexGlobalController : MonoBehaviour
 
         Messenger.AddListener<IAPAction, string, bool, string>("mg_iapActionComplete", InAppListener);
 
-        // The 1.1 second delay is kept before remote settings are read.
+        // Remote settings are read after a 1.1 second delay.
         StartCoroutine(MgCoroutineHelper.WaitThenCallback(1.1f, () =>
         {
             int i;
@@ -240,7 +240,7 @@ public class MelroRexGlobalController : MonoBehaviour
 
                 {
                     var minutes = Time.realtimeSinceStartup / 60f;
-                    var forEvent = getTime1(minutes);
+                    var forEvent = getSessionTimeBucket(minutes);
                     GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(AnalyticsKey.Create(new AppAnalyticsKey("Purchase", "TimeBefore").SetStore().MarkAsExperimental())
                         , new System.Collections.Generic.Dictionary<string, object>
                         {
@@ -250,7 +250,7 @@ public class MelroRexGlobalController : MonoBehaviour
 
                 {
                     var minutes = MtkSomeAnalytics.timeAfterFirstLaunchInMinutes;
-                    var forEvent = getTime2(minutes);
+                    var forEvent = getTimeSinceFirstLaunchBucket(minutes);
                     GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(AnalyticsKey.Create(new AppAnalyticsKey("Purchase", "All_TimeBefore").SetStore().MarkAsExperimental())
                         , new System.Collections.Generic.Dictionary<string, object>
                         {
@@ -276,7 +276,7 @@ public class MelroRexGlobalController : MonoBehaviour
     /// Buckets minutes of the current session for the purchase event. Example: 45.5 minutes gives
     /// "30-60m".
     /// </summary>
-    string getTime1(float minutes)
+    string getSessionTimeBucket(float minutes)
     {
         string returnStr;
 
@@ -306,7 +306,7 @@ public class MelroRexGlobalController : MonoBehaviour
     /// Buckets minutes since first launch. Example: 1500 minutes is past 1440 and under 2880, so
     /// "24-48h".
     /// </summary>
-    string getTime2(int minutes)
+    string getTimeSinceFirstLaunchBucket(int minutes)
     {
         string returnStr;
 

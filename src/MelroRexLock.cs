@@ -281,9 +281,7 @@ public class MelroRexLock : BaseBehavior
 
         // Example: need 3, after the third view currentCount is 3, so the item unlocks and the
         // count resets to 0.
-        bool iUnlock = (currentCount >= getNeedCount());
-
-        if (iUnlock)
+        if (currentCount >= getNeedCount())
         {
             GlobalSingletonBehaviour<AnalyticsService>.instance.TrackEvent(eventRewardName, new System.Collections.Generic.Dictionary<string, object>
             {

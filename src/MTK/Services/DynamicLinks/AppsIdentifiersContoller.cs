@@ -25,14 +25,14 @@ namespace MTK.Services.DynamicLinks
 
         public bool IsInstalled(string appKey, bool refresh)
         {
-            bool known;
-            bool isKnown = _installed.TryGetValue(appKey, out known);
+            bool cachedInstalled;
+            bool isKnown = _installed.TryGetValue(appKey, out cachedInstalled);
             if (isKnown && !refresh)
-                return known;
+                return cachedInstalled;
 
             bool installed = SysUtilsProxy.AppIsInstalled(AppId(appKey));
             _installed[appKey] = installed;
-            if (isKnown && known != installed)
+            if (isKnown && cachedInstalled != installed)
                 Messenger.Broadcast<string, bool>("mg_adChangeStateAppLink", appKey, installed);
             return installed;
         }
