@@ -8,11 +8,13 @@ public class MonoBehaviourSingleton<T> : MonoBehaviour where T : MonoBehaviourSi
 {
     private static T _instance;
 
+    private static readonly MonoBehaviourSingletonAttribute attr =
+        (MonoBehaviourSingletonAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(MonoBehaviourSingletonAttribute));
+
     public static T Instance
     {
         get
         {
-            var attr = (MonoBehaviourSingletonAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(MonoBehaviourSingletonAttribute));
             bool onlyActive = attr != null && attr.OnlyActive;
 
             if (_instance == null || (onlyActive && !_instance.gameObject.activeInHierarchy))
